@@ -707,7 +707,7 @@ public class csGameManager : MonoBehaviour
 	}
 	
 	//------------------------------------------------------------------------
-	public void EnableItem(int index, bool enable)
+	public void EnableItem(csBoxItem.enType index, bool enable)
 	{
 		// Index 0 is the guide line; any other index is the shadow.
 		if (0 == index)
