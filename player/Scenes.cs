@@ -139,7 +139,7 @@ public static class Scenes
 		ui.panelEnd = Sprite("PanelEnd", cam, 0, 1, 9).transform;
 		ui.textEndScore = Text("TextEndScore", ui.panelEnd, 0, 0.4f);
 		ui.textEndBest = Text("TextEndBest", ui.panelEnd, 0, -0.4f);
-		ui.btnRetry = Sprite("BtnRetry", cam, 0, -1.5f, 9, 2, 0.8f).transform;
+		ui.btnRetry = Sprite("BtnRetry", cam, 0, -2.2f, 9, 2, 0.6f).transform;
 		ui.bestLine = Hidden(Sprite("BestLine", null, 0, 0, 0.5f));
 		ui.bestLine.gameObject.AddComponent<TextMesh>();
 		ui.coin = Hidden(Sprite("Coin", null, 0, 0, -0.5f));
