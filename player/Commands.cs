@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static class Commands
 {
-	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+	static bool Number(string s, out float f) { return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f); }
 	static string Format(float f) { return f.ToString("F2", CultureInfo.InvariantCulture); }
 
 	public static void Run(string line)
@@ -15,14 +15,15 @@ public static class Commands
 		if (w.Length == 0)
 			return;
 		GameObject named = w.Length > 1 ? Find(w[1]) : null;
-		if (w[0] == "wait" && w.Length == 2 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
-			Wait(seconds);
-		else if (w[0] == "tap" && w.Length == 3)
-			Tap(new Vector3(Number(w[1]), Number(w[2]), 0));
+		float x = 0, y = 0;
+		if (w[0] == "wait" && w.Length == 2 && Number(w[1], out x))
+			Wait(x);
+		else if (w[0] == "tap" && w.Length == 3 && Number(w[1], out x) && Number(w[2], out y))
+			Tap(new Vector3(x, y, 0));
 		else if (w[0] == "tap" && w.Length == 2 && named != null)
 			Tap(ScreenPoint(named));
-		else if (w[0] == "drag" && w.Length == 3 && named != null)
-			Drag(ScreenPoint(named), Number(w[2]));
+		else if (w[0] == "drag" && w.Length == 3 && named != null && Number(w[2], out x))
+			Drag(ScreenPoint(named), x);
 		else if (w[0] == "dump" && w.Length == 1)
 			Dump();
 		else

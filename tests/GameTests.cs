@@ -16,7 +16,13 @@ public class GameTests
 	readonly StringWriter output = new StringWriter();
 
 	static GameTests() { Scenes.Register(); }
-	public GameTests() { Console.SetOut(output); }
+	public GameTests()
+	{
+		Console.SetOut(output);
+		PlayerPrefs.DeleteAll();
+		Enums.DEBUG_HOLD_POS = false;
+		UnityEngine.Random.seed = 0;
+	}
 
 	static csGameManager Game { get { return csGameManager.GetInst(); } }
 	static OptionManager Options { get { return OptionManager.GetInst(); } }
@@ -35,12 +41,9 @@ public class GameTests
 		return UnityEngine.Object.FindObjectsOfType<csBox>().Select(b => b.gameObject).OrderBy(g => g.transform.position.y).ToArray();
 	}
 
-	// Fresh saved values, then the progress given, read back by a reload of Main.
+	// The progress given, saved in one Main scene and read back by the next.
 	static void Load(int playCount = 0, int coin = 0)
 	{
-		PlayerPrefs.DeleteAll();
-		Enums.DEBUG_HOLD_POS = false;
-		UnityEngine.Random.seed = 0;
 		Application.LoadLevel("Main");
 		for (int i = 0; i < playCount; ++i) Options.AddPlayCount();
 		Options.SetCoin(coin);
@@ -109,7 +112,8 @@ public class GameTests
 	{
 		Load();
 		Enums.DEBUG_HOLD_POS = true;
-		Run("tap BtnBox0", "wait 0.2", "tap 240 400", "wait 0.4");
+		// Landed after half a second, but counted only once still between two samples.
+		Run("tap BtnBox0", "wait 0.2", "tap 240 400", "wait 0.7");
 		Assert.Equal(0, Game.GetScore());
 		Run("wait 1.5");
 		Assert.Equal("1", Text("TextScore"));
