@@ -106,7 +106,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static int frameCount;
+		public static int frameCount { get; internal set; }
 		public static float deltaTime { get { return 1f / 60; } }
 		public static float time { get { return frameCount / 60f; } }
 	}
