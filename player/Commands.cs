@@ -14,15 +14,15 @@ public static class Commands
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0)
 			return;
-		GameObject named = w.Length > 1 ? Find(w[1]) : null;
+		GameObject named = null;
 		float x = 0, y = 0;
 		if (w[0] == "wait" && w.Length == 2 && Number(w[1], out x))
 			Wait(x);
 		else if (w[0] == "tap" && w.Length == 3 && Number(w[1], out x) && Number(w[2], out y))
 			Tap(new Vector3(x, y, 0));
-		else if (w[0] == "tap" && w.Length == 2 && named != null)
+		else if (w[0] == "tap" && w.Length == 2 && (named = Find(w[1])) != null)
 			Tap(ScreenPoint(named));
-		else if (w[0] == "drag" && w.Length == 3 && named != null && Number(w[2], out x))
+		else if (w[0] == "drag" && w.Length == 3 && (named = Find(w[1])) != null && Number(w[2], out x))
 			Drag(ScreenPoint(named), x);
 		else if (w[0] == "dump" && w.Length == 1)
 			Dump();

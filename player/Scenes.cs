@@ -80,7 +80,7 @@ public static class Scenes
 
 		// Scenery and the stage.
 		game.backGround = Sprite("BackGround", null, 0, 0, 10);
-		New("Sea", null, 0, -4, 2).AddComponent<csSea>().gameObject.AddComponent<SpriteRenderer>();
+		Sprite("Sea", null, 0, -4, 2).AddComponent<csSea>();
 		for (int i = 1; i <= 3; ++i)
 			Sprite("Cloud" + i, null, i * 4 - 6, i % 2 + 1, 3).AddComponent<csCloud>();
 		game.land = Sprite("Land", null, 0, -3.3f, 0, 4, 1);

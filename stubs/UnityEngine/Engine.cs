@@ -192,18 +192,20 @@ namespace UnityEngine
 				p.y += b.velocity.y * Time.deltaTime;
 				Rigidbody2D on = null;
 				float top = float.MinValue;
-				foreach (Rigidbody2D o in bodies)
-				{
-					BoxCollider2D oc = o.GetComponent<BoxCollider2D>();
-					if (o == b || !c || !c.enabled || !oc || !oc.enabled) continue;
-					Vector3 q = o.transform.position;
-					float oTop = q.y + oc.size.y / 2;
-					if (Mathf.Abs(p.x - q.x) < (c.size.x + oc.size.x) / 2 && bottom >= oTop - 0.01f && p.y - half < oTop && oTop > top)
+				// A body without an enabled collider of its own falls through.
+				if (c && c.enabled)
+					foreach (Rigidbody2D o in bodies)
 					{
-						on = o;
-						top = oTop;
+						BoxCollider2D oc = o.GetComponent<BoxCollider2D>();
+						if (o == b || !oc || !oc.enabled) continue;
+						Vector3 q = o.transform.position;
+						float oTop = q.y + oc.size.y / 2;
+						if (Mathf.Abs(p.x - q.x) < (c.size.x + oc.size.x) / 2 && bottom >= oTop - 0.01f && p.y - half < oTop && oTop > top)
+						{
+							on = o;
+							top = oTop;
+						}
 					}
-				}
 				if (on)
 				{
 					p.y = top + half;
