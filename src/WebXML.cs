@@ -67,7 +67,7 @@ public class WebXML : MonoBehaviour {
 
 	IEnumerator GetXML() {
 		string		url = Enums.WEB_NOTI_URL;
-		WWW			www = new WWW(url);
+		using WWW	www = new WWW(url);
 
 		yield return www;
 		if ( www.error == null ) {

@@ -143,7 +143,8 @@ public class csGameManager : MonoBehaviour
     //---------------------------------------------------------------------------
     IEnumerator ShowAdLater()
     {
-        // The banner appears only if the round is still in play after 3 s, then hides 5 s later.
+        // The banner appears only if the round is still in play after 3 s, and hides 5 s later only
+        // if it still is, so an end banner shown meanwhile stays up.
         yield return new WaitForSeconds(3);
 
         if (gameMode == enGameMode.GM_PLAY)
@@ -151,7 +152,8 @@ public class csGameManager : MonoBehaviour
             ShowAd(1);
 
             yield return new WaitForSeconds(5);
-            HideAd();
+            if (gameMode == enGameMode.GM_PLAY)
+                HideAd();
         }
     }
 
@@ -268,7 +270,11 @@ public class csGameManager : MonoBehaviour
             else
                 ShowAd(0);
             
-            StopCoroutine("ZoomOutAndCaptureCo");
+            if (isScreenshot)
+            {
+                StopCoroutine(zoomOutAndCaptureCo);
+                isScreenshot = false;
+            }
 			// Makes every box dynamic so the tower can fall freely after the game ends.
 			for( int i=0; i<arrBox.Count; i++)
 			{
@@ -584,6 +590,7 @@ public class csGameManager : MonoBehaviour
 	
 	///////////////////////////////////////////////////////////////////////////////
 	private bool	isScreenshot;
+	IEnumerator		zoomOutAndCaptureCo;
 	public bool		IsScreenshot()
 	{
 		return isScreenshot;	
@@ -603,7 +610,8 @@ public class csGameManager : MonoBehaviour
 			if (isDropping) // 들고있는 박스가 멈춰있을때만
 				return;
 			
-			StartCoroutine( ZoomOutAndCaptureCo(-2.8f, lastBox.transform.position.y) );
+			zoomOutAndCaptureCo = ZoomOutAndCaptureCo(-2.8f, lastBox.transform.position.y);
+			StartCoroutine( zoomOutAndCaptureCo );
 		}
 	}
 	

@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -231,12 +232,16 @@ namespace UnityEngine
 	}
 
 	// A real HTTP GET in the background; a coroutine that yields it resumes when it is done.
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(5) };
+		readonly CancellationTokenSource cancel = new CancellationTokenSource();
 		readonly Task<string> task;
 
-		public WWW(string url) { task = client.GetStringAsync(url); }
+		public WWW(string url) { task = client.GetStringAsync(url, cancel.Token); }
+
+		// Cancels a fetch still running.
+		public void Dispose() { cancel.Cancel(); cancel.Dispose(); }
 
 		internal void Wait() { ((IAsyncResult)task).AsyncWaitHandle.WaitOne(); }
 		public string text { get { return task.IsCompletedSuccessfully ? task.Result : ""; } }

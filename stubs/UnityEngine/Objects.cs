@@ -201,8 +201,10 @@ namespace UnityEngine
 			if (Engine.Resume(r)) Engine.routines.Add(r);
 		}
 
-		// Stops only the coroutines started by this name; this stand-in starts none by name.
-		public void StopCoroutine(string methodName) { }
+		public void StopCoroutine(IEnumerator routine)
+		{
+			Engine.routines.RemoveAll(r => r.routine == routine);
+		}
 	}
 
 	public class Renderer : Component { public bool enabled = true; }
