@@ -183,7 +183,7 @@ public class Selector : MonoBehaviour {
 	}
 
 	void SelectBox(int index, Vector3 pos) {
-		if ( (int) arrItemState[index] == (int) enItemState.IS_SHOW ) {
+		if ( arrItemState[index] == enItemState.IS_SHOW ) {
 			csGameManager.GetInst().SetBox(index, pos);
 			// Play mode starts 0.1 s after SetBox, not in the same frame as the click.
 			Invoke("DelayStartGame", 0.1f);

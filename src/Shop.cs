@@ -153,7 +153,7 @@ public class Shop : MonoBehaviour {
 		}
 
 		// Slides in from x = 6 to the origin.
-		transform.transform.position = new Vector3( 6.0f, 0, 0 );
+		transform.position = new Vector3( 6.0f, 0, 0 );
 		StartCoroutine(ComponentUtil.MoveToCo(this.transform, new Vector3(0, 0, 0), 20));
 
 		CalcCoin();

@@ -122,8 +122,7 @@ public class csGameManager : MonoBehaviour
 	//---------------------------------------------------------------------------
     public int GetBestScore()
     {
-        int nBestScore = OptionManager.GetInst().GetBestScore();
-        return nBestScore;
+        return OptionManager.GetInst().GetBestScore();
     }
 
 	//---------------------------------------------------------------------------
@@ -180,8 +179,8 @@ public class csGameManager : MonoBehaviour
          GameObject boxWater = Instantiate(srcWaterDrop, vecCreate, transform.rotation) as GameObject;
 
          // The int Range gives -100 to 99.
-         int nX = UnityEngine.Random.Range((int)-100, (int)100);
-         boxWater.rigidbody2D.AddForce( new Vector2((float)nX, 100.0f));
+         int nX = UnityEngine.Random.Range(-100, 100);
+         boxWater.rigidbody2D.AddForce( new Vector2(nX, 100.0f));
     }
 
     //---------------------------------------------------------------------------
@@ -196,10 +195,10 @@ public class csGameManager : MonoBehaviour
                 if (box)
                 {
                     box.rigidbody2D.isKinematic = false;
-                    int nForceX = UnityEngine.Random.Range((int)-100, (int)100);
+                    int nForceX = UnityEngine.Random.Range(-100, 100);
                     // Force scales with mass, so every box gets the same upward kick.
                     float fForceY = box.rigidbody2D.mass * 500.0f;
-                    box.rigidbody2D.AddForce( new Vector2((float)nForceX, fForceY));
+                    box.rigidbody2D.AddForce( new Vector2(nForceX, fForceY));
  
                     bFlyBox = true;
                 }
@@ -425,8 +424,7 @@ public class csGameManager : MonoBehaviour
 	public void SetBox(int index, Vector3 pos)
 	{
 		srcBox = arrSrcBox[index];
-        csBox aniBox = srcBox.GetComponent<csBox>();
-		boxType = aniBox.boxType;
+		boxType = srcBox.GetComponent<csBox>().boxType;
         
 
 		vecCreateBox = pos;
@@ -668,9 +666,8 @@ public class csGameManager : MonoBehaviour
 	
 	public float	GetZoomForHeight(float height)
 	{
-		float fZoom = 0;
 		// Zoom grows linearly with height and is capped at ZOOM_MAX.
-		fZoom = Enums.ZOOM_MIN + (height*Enums.ZOOM_PER);		
+		float fZoom = Enums.ZOOM_MIN + (height*Enums.ZOOM_PER);		
 		if (fZoom > Enums.ZOOM_MAX)
 			fZoom = Enums.ZOOM_MAX;
 			
