@@ -80,13 +80,13 @@ public class Shop : MonoBehaviour {
 					isArrItem[ (int)csBoxItem.enType.BI_KNIFE ] = !isArrItem[ (int)csBoxItem.enType.BI_KNIFE ];
 					csGameManager.GetInst().EnableItem(csBoxItem.enType.BI_KNIFE, isArrItem[ (int)csBoxItem.enType.BI_KNIFE ]);
 					CalcCoin();
-					ToggleBG(0);
+					ToggleBG( (int)csBoxItem.enType.BI_KNIFE );
 				}
 				else if ( hit.transform.name == "ShopItemShadow" ) {
 					isArrItem[ (int)csBoxItem.enType.BI_SHADOW ] = !isArrItem[ (int)csBoxItem.enType.BI_SHADOW ];
 					csGameManager.GetInst().EnableItem(csBoxItem.enType.BI_SHADOW, isArrItem[ (int)csBoxItem.enType.BI_SHADOW ]);
 					CalcCoin();
-					ToggleBG(1);
+					ToggleBG( (int)csBoxItem.enType.BI_SHADOW );
 				}
 				else if ( hit.transform.name == "shopBuy" ) {
 					// A successful buy closes the shop but keeps the selections. A failed one

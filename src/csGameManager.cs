@@ -626,11 +626,11 @@ public class csGameManager : MonoBehaviour
 
 		Vector3 vecOld = Camera.main.transform.position;
 		Vector3 vecMove = vecOld;
-		// Centres the camera between -2.8 and the held box and sizes the zoom to half that span
-		// plus 1.5. A box at y 9.2 gives centre 3.2 and zoom 7.5. The camera only moves when that
-		// zoom exceeds ZOOM_MIN.
-		vecMove.y = (-2.8f + lastBox.transform.position.y)/2;
-		zoom = (2.8f + lastBox.transform.position.y)/2 + 1.5f;
+		// Centres the camera between min and max, the held box, and sizes the zoom to half that
+		// span plus 1.5. With min -2.8, a box at y 9.2 gives centre 3.2 and zoom 7.5. The camera
+		// only moves when that zoom exceeds ZOOM_MIN.
+		vecMove.y = (min + max)/2;
+		zoom = (max - min)/2 + 1.5f;
 
 		if (zoom > Enums.ZOOM_MIN)
 		{
@@ -714,8 +714,8 @@ public class csGameManager : MonoBehaviour
 	//------------------------------------------------------------------------
 	public void EnableItem(csBoxItem.enType index, bool enable)
 	{
-		// Index 0 is the guide line; any other index is the shadow.
-		if (0 == index)
+		// BI_KNIFE is the guide line; any other index is the shadow.
+		if (csBoxItem.enType.BI_KNIFE == index)
 		{
             isItemGuide = enable;
             ComponentUtil.ShowObject(line, isItemGuide);
