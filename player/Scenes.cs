@@ -113,7 +113,7 @@ public static class Scenes
 			Text("text", Sprite("BtnBuy", selector.arrItem[i], 0, -0.8f).transform, 0, 0);
 		}
 		GameObject sliderObject = Sprite("Slider", null, 0, -4.1f, -1, 6, 0.6f);
-		csSldier slider = sliderObject.AddComponent<csSldier>();
+		csSlider slider = sliderObject.AddComponent<csSlider>();
 		slider.slide = Sprite("Slide", sliderObject.transform, 0, 0).transform;
 		slider.thumb = Sprite("Thumb", sliderObject.transform, -2, 0).transform;
 		slider.textOneData = Text("TextOneData", sliderObject.transform, 0, 0, 0, "Tap a box");

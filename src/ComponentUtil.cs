@@ -48,7 +48,7 @@ public class ComponentUtil
 
 	//---------------------------------------------------------------------------
 	// Left and right by amount each frame, then back where it began.
-	public static IEnumerator ShakeHorizenCo(Transform t, float amount, int frames)
+	public static IEnumerator ShakeHorizontalCo(Transform t, float amount, int frames)
 	{
 		Vector3 from = t.position;
 		for (int i = 0; i < frames; ++i)

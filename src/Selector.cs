@@ -196,14 +196,14 @@ public class Selector : MonoBehaviour {
 					UpdateState();
 				}
 				else {
-					StartCoroutine(ComponentUtil.ShakeHorizenCo(arrItem[index], -0.1f, 10));
+					StartCoroutine(ComponentUtil.ShakeHorizontalCo(arrItem[index], -0.1f, 10));
 				}
 			}
 			else if ( arrItemScore[index] != 0 ) {
-				StartCoroutine(ComponentUtil.ShakeHorizenCo(arrItem[index], -0.1f, 10));
+				StartCoroutine(ComponentUtil.ShakeHorizontalCo(arrItem[index], -0.1f, 10));
 			}
 			else {
-				StartCoroutine(ComponentUtil.ShakeHorizenCo(arrItem[index], -0.1f, 10));
+				StartCoroutine(ComponentUtil.ShakeHorizontalCo(arrItem[index], -0.1f, 10));
 			}
 		}
 	}

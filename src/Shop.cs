@@ -96,7 +96,7 @@ public class Shop : MonoBehaviour {
 						Invoke("HideInvoke", 0.1f);
 					}
 					else {
-						StartCoroutine( ComponentUtil.ShakeHorizenCo(hit.transform, 0.1f, 20) );
+						StartCoroutine( ComponentUtil.ShakeHorizontalCo(hit.transform, 0.1f, 20) );
 					}
 				}
 			}

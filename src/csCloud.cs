@@ -40,11 +40,11 @@ public class csCloud : MonoBehaviour {
 
 	void CheckEnd() {
 		if ( transform.position.x < Enums.CLOUD_END ) {
-			ReSpwan();
+			ReSpawn();
 		}
 	}
 
-	void ReSpwan() {
+	void ReSpawn() {
 		// The integer Random.Range excludes its maximum, so x is 10 to 19 and scale is 3 to 6. y
 		// uses floats, camera height -3 to +5.
 		float	x = Random.Range(10, 20);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class csSldier : MonoBehaviour 
+public class csSlider : MonoBehaviour 
 {	
 	public Transform slide;
 	public Transform thumb;
