@@ -176,11 +176,11 @@ public class csGameManager : MonoBehaviour
     public void MakeWaterDrop(Vector3 vec)
     {
          vecCreate.Set(vec.x, vec.y-0.5f, vec.z);
-         GameObject boxWater = Instantiate(srcWaterDrop, vecCreate, transform.rotation) as GameObject;
+         GameObject waterDrop = Instantiate(srcWaterDrop, vecCreate, transform.rotation) as GameObject;
 
          // The int Range gives -100 to 99.
          int nX = UnityEngine.Random.Range(-100, 100);
-         boxWater.rigidbody2D.AddForce( new Vector2(nX, 100.0f));
+         waterDrop.rigidbody2D.AddForce( new Vector2(nX, 100.0f));
     }
 
     //---------------------------------------------------------------------------
